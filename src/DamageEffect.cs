@@ -25,6 +25,8 @@ public class DamageEffect : MonoBehaviour {
 			the_label.gradientBottom = c4;
 		}
 
-		Invoke("OnDestroy", 2f);
+		// GameManager puts the popup in at zero scale; it shows at full size for 2 s.
+		transform.localScale = Vector3.one;
+		Destroy(gameObject, 2f);
 	}
 }

@@ -774,7 +774,7 @@ public class GameManager : Photon.MonoBehaviour {
 
 
         tmp_gm.transform.parent = particleUIRoom_tr;
-        // Starts at zero scale so DamageEffect can grow it in from nothing.
+        // Starts at zero scale; DamageEffect.init brings it to full size.
         tmp_gm.transform.localScale = Vector3.zero;
         
         Vector3 icPos = main_camera.WorldToScreenPoint(pos); 
