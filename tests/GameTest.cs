@@ -26,7 +26,12 @@ public abstract class GameTest
     protected static T Get<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
     protected static GameManager GM { get { return GameManager.instance; } }
     protected static RobotController[] Robots(CData.SIDE side) { return UnityEngine.Object.FindObjectsOfType<RobotController>().Where(r => r.side == side).ToArray(); }
-    protected static string Heard(string speaker) { AudioSource s = Get<AudioSource>(speaker); return s.isPlaying ? s.clip.name : null; }
+    protected static string Heard(string speaker) { return Heard(Get<AudioSource>(speaker)); }
+    protected static string Heard(Component speaker)
+    {
+        AudioSource s = speaker.GetComponent<AudioSource>();
+        return s.isPlaying ? s.clip.name : null;
+    }
 
     /// <summary>What the stand-ins print while the action runs.</summary>
     protected static string Printed(Action act)
