@@ -17,13 +17,14 @@ namespace UnityEngine
         internal static List<GameObject> doomed = new List<GameObject>();
         internal static List<Component> pending;
         internal static List<Routine> routines = new List<Routine>();
-        static List<KeyValuePair<float, Action>> timers = new List<KeyValuePair<float, Action>>();
+        static List<KeyValuePair<double, Action>> timers = new List<KeyValuePair<double, Action>>();
+        static double now;   // scaled time, kept in double so that waits don't drift
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static string nextScene;
         internal static int frame;
         public static bool quit;
 
-        internal class Routine { public MonoBehaviour owner; public IEnumerator it; public float until; public int frame; }
+        internal class Routine { public MonoBehaviour owner; public IEnumerator it; public double until; public int frame; }
 
         public static void Scene(string name, Action build) { scenes[name] = build; }
 
@@ -69,7 +70,8 @@ namespace UnityEngine
         {
             frame++;
             Time.deltaTime = FixedStep * Time.timeScale;
-            Time.time += Time.deltaTime;
+            now += Time.deltaTime;
+            Time.time = (float)now;
             Time.unscaledTime += FixedStep;
             foreach (Component c in Running().Where(c => !c.started).ToList())
             {
@@ -80,8 +82,8 @@ namespace UnityEngine
             List<Component> running = Running().ToList();
             foreach (Component c in running) Call(c, "Update");
             foreach (Routine r in routines.ToList())
-                if (r.frame < frame && Time.time >= r.until && routines.Contains(r)) Advance(r);
-            foreach (var t in timers.Where(t => t.Key <= Time.time).ToList()) { timers.Remove(t); t.Value(); }
+                if (r.frame < frame && now + 1e-6 >= r.until && routines.Contains(r)) Advance(r);
+            foreach (var t in timers.Where(t => t.Key <= now + 1e-6).ToList()) { timers.Remove(t); t.Value(); }
             foreach (Animator a in running.OfType<Animator>()) a.Tick();
             foreach (Component c in running.Where(c => c.gameObject.activeInHierarchy)) Call(c, "LateUpdate");
             foreach (GameObject g in doomed.ToList()) Kill(g);
@@ -99,7 +101,7 @@ namespace UnityEngine
             foreach (Component c in g.components) c.destroyed = true;
         }
 
-        internal static void After(float seconds, Action act) { timers.Add(new KeyValuePair<float, Action>(Time.time + seconds, act)); }
+        internal static void After(float seconds, Action act) { timers.Add(new KeyValuePair<double, Action>(now + seconds, act)); }
         internal static void NextFrame(Action act) { After(0f, act); }
         internal static void LoadLevel(string name) { nextScene = name; }
 
@@ -119,7 +121,7 @@ namespace UnityEngine
             if (!more) { routines.Remove(r); return; }
             r.frame = frame;
             var w = r.it.Current as WaitForSeconds;
-            r.until = Time.time + (w == null ? 0f : w.seconds);
+            r.until = now + (w == null ? 0f : w.seconds);
         }
 
         static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
