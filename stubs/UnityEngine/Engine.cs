@@ -98,6 +98,7 @@ namespace UnityEngine
             foreach (Transform c in g.transform.children.ToList()) Kill(c.gameObject);
             g.destroyed = true;
             version++;
+            if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
             foreach (Component c in g.components) c.destroyed = true;
         }
 
