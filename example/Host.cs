@@ -194,9 +194,9 @@ public static class Host
             panel.complete_sprite = Add<UISprite>("UI Root/Result_panel/Complete");
             panel.failed_sprite = Add<UISprite>("UI Root/Result_panel/Failed");
             panel.nextStage_sprite = Add<UISprite>("UI Root/Result_panel/Next_btn");
+            Button("UI Root/Result_panel/Next_btn", panel, "goNextMission");
             foreach (UISprite sprite in new[] { panel.complete_sprite, panel.failed_sprite, panel.nextStage_sprite })
                 sprite.gameObject.SetActive(false);
-            Button("UI Root/Result_panel/Next_btn", panel, "goNextMission");
             Button("UI Root/Result_panel/Restart_btn", gm, "menuRestart");
         }
         else
