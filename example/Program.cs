@@ -48,7 +48,6 @@ public static class Program
                 if (target != null && target.GetComponent<UIInput>() != null) target.GetComponent<UIInput>().value = w[2];
                 else if (target != null) target.GetComponent<UISlider>().value = number(2);
                 break;
-            case "where": foreach (var r in UnityEngine.Object.FindObjectsOfType<RobotController>()) Engine.Print("DBG " + r.side + " " + r.owner + " " + r.transform.position + " yaw " + r.transform.eulerAngles.y + " parts " + string.Join(",", r.GetComponentsInChildren<RobotHitChecker>().Select(h => h.component.ToString()))); break;
             default: Engine.Print("unknown command: " + w[0]); break;
         }
     }

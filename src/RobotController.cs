@@ -92,11 +92,17 @@ public class RobotController : MonoBehaviour {
 				facing = Mathf.Abs(angle) < 5f;
 			}
 			if(facing != isGunOn){
-				SendMessage(facing ? "fireLeft" : "fireLeftStop");
-				SendMessage(facing ? "fireRight" : "fireRightStop");
+				if(facing){
+					fireLeft();
+					fireRight();
+				}
+				else{
+					fireLeftStop();
+					fireRightStop();
+				}
 				isGunOn = facing;
 			}
-			if(facing){
+			if(target != null){
 				fireLeftMissile();
 				fireRightMissile();
 			}

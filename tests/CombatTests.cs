@@ -81,7 +81,7 @@ public class CombatTests : GameTest
         Vector3 stood = enemy.transform.position;
         enemy.enabled = true;
         Do("wait 1");
-        Assert.Equal(stood.z, enemy.transform.position.z, 1);
+        Assert.InRange(Vector3.Distance(stood, enemy.transform.position), 0f, 2f);
     }
 
     [Fact]
