@@ -34,7 +34,7 @@ public static class Program
         List<string> w = Words(line);
         if (w.Count == 0) return;
         Func<int, float> number = i => float.Parse(w[i], CultureInfo.InvariantCulture);
-        GameObject target = w.Count > 1 ? Host.Target(w[1]) : null;
+        GameObject target = w[0] == "send" || w[0] == "type" ? Host.Target(w[1]) : null;
         switch (w[0])
         {
             case "load": Engine.Load(w[1]); Engine.Step(); break;

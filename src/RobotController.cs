@@ -38,7 +38,7 @@ public class RobotController : MonoBehaviour {
 	float lastHitTime;
 	Animator model_ani;
 
-	bool isLocalHuman {
+	public bool isLocalHuman {
 		get { return owner == CData.ROBOT_OWNER.SingleHuman || owner == CData.ROBOT_OWNER.MultiHumanMine; }
 	}
 

@@ -17,20 +17,16 @@ public class RobotHitChecker : MonoBehaviour {
 		rc = transform.parent.GetComponent<RobotController>();
 	}
 
-	static bool isLocalHuman(RobotController _rc){
-		return _rc.owner == CData.ROBOT_OWNER.SingleHuman || _rc.owner == CData.ROBOT_OWNER.MultiHumanMine;
-	}
-
 	public void hit(RobotController hitter, float damage, Vector3 pos, Quaternion rot){
 		if(hitter.side == rc.side || health <= 0){
 			return;
 		}
 		health -= damage;
 		GameManager gm = GameManager.instance;
-		if(isLocalHuman(hitter) || isLocalHuman(rc)){
+		if(hitter.isLocalHuman || rc.isLocalHuman){
 			gm.showDamageEffect(hitter.owner, damage.ToString(), pos);
 		}
-		if(isLocalHuman(rc)){
+		if(rc.isLocalHuman){
 			gm.refreshUserComponentUI(component, health / health_max);
 		}
 
@@ -58,7 +54,7 @@ public class RobotHitChecker : MonoBehaviour {
 				hitter.dest_arm_cnt++;
 			}
 			gm.playSFX(clip, transform.position, 1f);
-			if(isLocalHuman(hitter)){
+			if(hitter.isLocalHuman){
 				gm.playSFX(voice, transform.position, 1f);
 			}
 			break;
@@ -66,7 +62,7 @@ public class RobotHitChecker : MonoBehaviour {
 			Destroy(rc.gameObject);
 			gm.showSFX(CData.ROBOT_COMPONENT.Body, transform.position, rot);
 			gm.playSFX(CData.GameClip.Die, transform.position, 1f);
-			if(isLocalHuman(hitter)){
+			if(hitter.isLocalHuman){
 				gm.user_destroyed_cnt++;
 				gm.playSFX(CData.GameClip.VoiceEnermyDown, transform.position, 1f);
 			}

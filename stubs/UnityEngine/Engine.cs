@@ -61,7 +61,7 @@ namespace UnityEngine
             return (T)v;
         }
         internal static List<GameObject> Live() { return Cached("live", () => objects.Where(g => !g.destroyed).ToList()); }
-        static IEnumerable<Component> Running() { return Object.FindObjectsOfType(typeof(Component)).Cast<Component>().Where(c => c.enabled && c.awoken).ToList(); }
+        static List<Component> Running() { return Object.FindObjectsOfType(typeof(Component)).Cast<Component>().Where(c => c.enabled && c.awoken).ToList(); }
 
         public static void Run(float seconds) { for (int i = Mathf.CeilToInt(seconds / FixedStep - 0.001f); i > 0 && !quit; i--) Step(); }
 
@@ -79,7 +79,7 @@ namespace UnityEngine
                 Call(c, "Start");
             }
             Physics.Step();
-            List<Component> running = Running().ToList();
+            List<Component> running = Running();
             foreach (Component c in running) Call(c, "Update");
             foreach (Routine r in routines.ToList())
                 if (r.frame < frame && now + 1e-6 >= r.until && routines.Contains(r)) Advance(r);
