@@ -51,12 +51,15 @@ public class ADSetter : MonoBehaviour
         }
         else
         {
-            // Not loaded yet, so showing is deferred until the load finishes; each call while
-            // loading adds another handler.
-            interstitial.AdLoaded += (a, b) =>
-            {
-                interstitial.Show();
-            };
+            // Not loaded yet, so showing is deferred until the load finishes; a call while
+            // loading keeps the one handler.
+            interstitial.AdLoaded -= showLoaded;
+            interstitial.AdLoaded += showLoaded;
         }
+    }
+
+    private void showLoaded(object sender, System.EventArgs args)
+    {
+        interstitial.Show();
     }
 }

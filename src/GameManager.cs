@@ -563,7 +563,7 @@ public class GameManager : Photon.MonoBehaviour {
                         game_status = 2;
                         singleGameReusltPanel.init(false);
                     }
-                    else if (user_rc.dest_legs_cnt == need_destroyed_component)
+                    else if (user_rc.dest_legs_cnt >= need_destroyed_component)
                     {
                         game_status = 2;
                         singleGameReusltPanel.init(true);
@@ -577,7 +577,7 @@ public class GameManager : Photon.MonoBehaviour {
                         game_status = 2;
                         singleGameReusltPanel.init(false);
                     }
-                    else if (user_rc.dest_arm_cnt == need_destroyed_component)
+                    else if (user_rc.dest_arm_cnt >= need_destroyed_component)
                     {
                         game_status = 2;
                         singleGameReusltPanel.init(true);
@@ -591,7 +591,7 @@ public class GameManager : Photon.MonoBehaviour {
                         game_status = 2;
                         singleGameReusltPanel.init(false);
                     }
-                    else if (user_rc.dest_head_cnt == need_destroyed_component)
+                    else if (user_rc.dest_head_cnt >= need_destroyed_component)
                     {
                         game_status = 2;
                         singleGameReusltPanel.init(true);
@@ -781,7 +781,7 @@ public class GameManager : Photon.MonoBehaviour {
         
         // The jitter below is in the same units as this converted point, placing popups at random
         // around the hit.
-        icPos = ui_camera.ScreenToViewportPoint(icPos);
+        icPos = particleUIRoom_tr.InverseTransformPoint(ui_camera.ScreenToWorldPoint(icPos));
 
         icPos.x += Random.Range(-50f, 50f);
         icPos.y += Random.Range(-20f, 40f);

@@ -121,6 +121,8 @@ public class MultiManager : Photon.PunBehaviour {
 		backBtn_gm.SetActive(true);
 	}
 	private void OnPhotonPlayerDisconnected() {
+		// Another player leaving once the battle runs is no failure, and the status panel is gone.
+		if(status_Panel == null) return;
 		status_lbl.text = "Server is busy. Please try again. errcode-8";
 		backBtn_gm.SetActive(true);
 	}

@@ -282,7 +282,7 @@ public class RobotWeapon : MonoBehaviour {
 				if(weapon == CData.ROBOT_WEAPON.Missile){
 				    GameObject gm = Instantiate(explode_prefab, Vector3.zero, Quaternion.identity) as GameObject;
 				    gm.transform.position = hitInfo.point - (hitInfo.point - tr.position).normalized;
-				    gm.transform.eulerAngles = hitInfo.point - tr.position;
+				    gm.transform.rotation = Quaternion.LookRotation(hitInfo.point - tr.position);
 				    gm.transform.parent = GameManager.instance.particles_tr;
 
 					sfx_speaker.PlayOneShot(sfx_speaker.clip);
@@ -294,12 +294,12 @@ public class RobotWeapon : MonoBehaviour {
 				    // The impact effect is pulled 0.2 units back toward the weapon from the hit
 				    // point.
 				    explode_gm.transform.position = hitInfo.point - (hitInfo.point - tr.position).normalized*0.2f;
-				    explode_gm.transform.eulerAngles = hitInfo.point - tr.position;
+				    explode_gm.transform.rotation = Quaternion.LookRotation(hitInfo.point - tr.position);
 				}
 				if(hitInfo.transform.GetComponent<RobotHitChecker>() !=null){
 
 					rc.comboMessage();
-					hitInfo.transform.GetComponent<RobotHitChecker>().hit(rc, weapon_damage, hitInfo.point, Quaternion.Euler(tr.position - hitInfo.point));
+					hitInfo.transform.GetComponent<RobotHitChecker>().hit(rc, weapon_damage, hitInfo.point, Quaternion.LookRotation(tr.position - hitInfo.point));
 				}
 			}else{
 				isEnermyHit = false;

@@ -112,6 +112,10 @@ public class CombatTests : GameTest
         Hit(enemy, me, CData.ROBOT_COMPONENT.Body, 300);
         Assert.Equal(new Color(0.5f, 0.5f, 0f), GM.uiBody_sprite.color);
         Assert.Equal("300", Get<UILabel>("UI Root/Particle_Panel/DamageEffect").text);
+        Vector3 popup = GameObject.Find("UI Root/Particle_Panel/DamageEffect").transform.localPosition;
+        Vector3 hit = GM.main_camera.WorldToScreenPoint(Part(me, CData.ROBOT_COMPONENT.Body).transform.position) - new Vector3(640, 400, 0);
+        Assert.InRange(popup.x - hit.x, -50f, 50f);
+        Assert.InRange(popup.y - hit.y, -20f, 40f);
         Hit(enemy, me, CData.ROBOT_COMPONENT.RightArm, 1000);
         Assert.Equal(0f, GM.uiRightArm_sprite.alpha);
         Assert.Equal(0, GM.user_destroyed_cnt);

@@ -16,6 +16,7 @@ public class MultiTests : GameTest
         Assert.Equal(new[] { 1, 20 }, new[] { room.playerCount, room.maxPlayers });
         Do("wait 2");
         Assert.Null(GameObject.Find("UI Root/Status_Panel"));
+        Assert.DoesNotContain("errcode", Printed(() => Do("send MultiManager OnPhotonPlayerDisconnected")));
         Assert.Equal(CData.ROBOT_OWNER.MultiHumanMine, GM.user_rc.owner);
         Assert.Equal(CData.SIDE.Union, GM.user_rc.side);
         Do("wait 12");

@@ -20,7 +20,7 @@ public class ResultTests : GameTest
         typeof(RobotController).GetField(counter).SetValue(GM.user_rc, need - 1);
         Do("wait 5");
         Assert.Null(GameObject.Find(Result + "Complete"));
-        typeof(RobotController).GetField(counter).SetValue(GM.user_rc, need);
+        typeof(RobotController).GetField(counter).SetValue(GM.user_rc, need + 1);
         Do("wait 5");
         Assert.Equal(1f, Get<UIPanel>("UI Root/Result_panel").alpha);
         Assert.NotNull(GameObject.Find(Result + "Complete"));

@@ -37,8 +37,6 @@ namespace UnityEngine
             var l = new Vector3((position.x - width / 2) / k, (position.y - height / 2) / k, position.z);
             return transform.position + transform.rotation * l;
         }
-
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / width, position.y / height, position.z); }
     }
 
     public class AudioClip : Object

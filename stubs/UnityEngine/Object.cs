@@ -225,6 +225,7 @@ namespace UnityEngine
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
+        public Vector3 InverseTransformPoint(Vector3 p) { return Vector3.Scale(Vector3.Inverse(lossyScale), Quaternion.Inverse(rotation) * (p - position)); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
     }
 }
