@@ -211,7 +211,7 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return _parent == null ? localPosition : _parent.position + _parent.rotation * Vector3.Scale(_parent.lossyScale, localPosition); }
-            set { localPosition = _parent == null ? value : Vector3.Scale(Vector3.Inverse(_parent.lossyScale), Quaternion.Inverse(_parent.rotation) * (value - _parent.position)); }
+            set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
