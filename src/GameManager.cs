@@ -62,7 +62,7 @@ public class GameManager : Photon.MonoBehaviour {
     private int time_sec;
 
     public UIPanel menu_panel;
-    private SingleGameResultPanel singleGameReusltPanel;
+    private SingleGameResultPanel singleGameResultPanel;
     public UIPanel multiGameResult_panel;
 
     public AudioClip legoff_clip;
@@ -121,8 +121,8 @@ public class GameManager : Photon.MonoBehaviour {
     /// </summary>
     private int single_enemy_cnt = 0;
     private int single_enemy_cur_cnt = 0;
-    private int singe_union_cnt = 0;
-    private int singe_union_cur_cnt = 0;
+    private int single_union_cnt = 0;
+    private int single_union_cur_cnt = 0;
 
     /// <summary>
     /// Parts the player must destroy in TakeLegs, TakeArms or HeadShot stages; left at 0 for
@@ -146,7 +146,7 @@ public class GameManager : Photon.MonoBehaviour {
 
         ui_camera = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
 
-        singleGameReusltPanel = GameObject.Find("UI Root/Result_panel").GetComponent<SingleGameResultPanel>();
+        singleGameResultPanel = GameObject.Find("UI Root/Result_panel").GetComponent<SingleGameResultPanel>();
 
         
 
@@ -390,28 +390,28 @@ public class GameManager : Photon.MonoBehaviour {
         {
             case CData.SingleStages.Newbie:
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 5;
+                single_union_cnt = 5;
                 single_enemy_cnt = 4;
                 msg = "KILL THEM ALL";
                 break;
 
             case CData.SingleStages.Novice:
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 12;
+                single_union_cnt = 12;
                 single_enemy_cnt = 12;
                 msg = "KILL THEM ALL";
                 break;
 
             case CData.SingleStages.Rookie:
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 12;
+                single_union_cnt = 12;
                 single_enemy_cnt = 15;
                 msg = "KILL THEM ALL";
                 break;
 
             case CData.SingleStages.Beginner:
                 stageMissionType = CData.SingleMissionType.TakeLegs;
-                singe_union_cnt = 12;
+                single_union_cnt = 12;
                 single_enemy_cnt = 15;
                 need_destroyed_component = 1;
                 msg = "TAKE " + need_destroyed_component + " ENEMY'S LEGS";
@@ -419,7 +419,7 @@ public class GameManager : Photon.MonoBehaviour {
 
             case CData.SingleStages.Skilled:
                 stageMissionType = CData.SingleMissionType.TakeLegs;
-                singe_union_cnt = 15;
+                single_union_cnt = 15;
                 single_enemy_cnt = 20;
                 need_destroyed_component = 3;
                 msg = "TAKE " + need_destroyed_component + " ENEMY'S LEGS";
@@ -427,14 +427,14 @@ public class GameManager : Photon.MonoBehaviour {
 
             case CData.SingleStages.Skillful:
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 10;
+                single_union_cnt = 10;
                 single_enemy_cnt = 15;
                 msg = "KILL THEM ALL";
                 break;
 
             case CData.SingleStages.Proficient:
                 stageMissionType = CData.SingleMissionType.TakeArms;
-                singe_union_cnt = 10;
+                single_union_cnt = 10;
                 single_enemy_cnt = 15;
                 need_destroyed_component = 2;
                 msg = "TAKE " + need_destroyed_component + " ENEMY'S ARMS";
@@ -443,7 +443,7 @@ public class GameManager : Photon.MonoBehaviour {
             case CData.SingleStages.Experienced:
 
                 stageMissionType = CData.SingleMissionType.TakeArms;
-                singe_union_cnt = 15;
+                single_union_cnt = 15;
                 single_enemy_cnt = 20;
                 need_destroyed_component = 4;
                 msg = "TAKE " + need_destroyed_component + " ENEMY'S ARMS";
@@ -452,7 +452,7 @@ public class GameManager : Photon.MonoBehaviour {
             case CData.SingleStages.Advanced:
 
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 20;
+                single_union_cnt = 20;
                 single_enemy_cnt = 25;
                 msg = "KILL THEM ALL";
 
@@ -461,7 +461,7 @@ public class GameManager : Photon.MonoBehaviour {
             case CData.SingleStages.Senior:
 
                 stageMissionType = CData.SingleMissionType.HeadShot;
-                singe_union_cnt = 20;
+                single_union_cnt = 20;
                 single_enemy_cnt = 25;
                 need_destroyed_component = 5;
                 msg = "TAKE " + need_destroyed_component + " ENEMY'S HEADS";
@@ -472,7 +472,7 @@ public class GameManager : Photon.MonoBehaviour {
             case CData.SingleStages.Expert:
 
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 300;
+                single_union_cnt = 300;
                 single_enemy_cnt = 666;
                 msg = "KILL THEM ALL";
                 break;
@@ -480,7 +480,7 @@ public class GameManager : Photon.MonoBehaviour {
 
             default:
                 stageMissionType = CData.SingleMissionType.KillThemAll;
-                singe_union_cnt = 10;
+                single_union_cnt = 10;
                 single_enemy_cnt = 10;
                 msg = "KILL THEM ALL";
                 break;
@@ -505,9 +505,9 @@ public class GameManager : Photon.MonoBehaviour {
         GameObject.Find("UI Root/User_Panel").GetComponent<UIPanel>().alpha = 1f;
 
 
-        StartCoroutine(gernerateCPU(CData.SIDE.Enermy));
+        StartCoroutine(generateCPU(CData.SIDE.Enermy));
 
-        StartCoroutine(gernerateCPU(CData.SIDE.Union));
+        StartCoroutine(generateCPU(CData.SIDE.Union));
 
 
         yield return new WaitForSeconds(2f);
@@ -545,12 +545,12 @@ public class GameManager : Photon.MonoBehaviour {
                     if (user_gm == null)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(false);
+                        singleGameResultPanel.init(false);
                     }
                     else if (single_enemy_cnt == single_enemy_cur_cnt && left_cnt == 0)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(true);
+                        singleGameResultPanel.init(true);
                     }
                     break;
 
@@ -561,12 +561,12 @@ public class GameManager : Photon.MonoBehaviour {
                     if (user_gm == null || single_enemy_cnt == single_enemy_cur_cnt && left_cnt == 0)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(false);
+                        singleGameResultPanel.init(false);
                     }
                     else if (user_rc.dest_legs_cnt >= need_destroyed_component)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(true);
+                        singleGameResultPanel.init(true);
                     }
                     break;
 
@@ -575,12 +575,12 @@ public class GameManager : Photon.MonoBehaviour {
                     if (user_gm == null || single_enemy_cnt == single_enemy_cur_cnt && left_cnt == 0)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(false);
+                        singleGameResultPanel.init(false);
                     }
                     else if (user_rc.dest_arm_cnt >= need_destroyed_component)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(true);
+                        singleGameResultPanel.init(true);
                     }
                     break;
 
@@ -589,12 +589,12 @@ public class GameManager : Photon.MonoBehaviour {
                     if (user_gm == null || single_enemy_cnt == single_enemy_cur_cnt && left_cnt == 0)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(false);
+                        singleGameResultPanel.init(false);
                     }
                     else if (user_rc.dest_head_cnt >= need_destroyed_component)
                     {
                         game_status = 2;
-                        singleGameReusltPanel.init(true);
+                        singleGameResultPanel.init(true);
                     }
                     break;
             }
@@ -607,7 +607,7 @@ public class GameManager : Photon.MonoBehaviour {
     /// Spawns the side's quota, keeping at most 5 alive: one robot every 0.1 s while under the cap,
     /// otherwise it waits 3 s and checks again.
     /// </summary>
-    IEnumerator gernerateCPU(CData.SIDE _side)
+    IEnumerator generateCPU(CData.SIDE _side)
     {
 
         string tag_name = _side.ToString();
@@ -616,7 +616,7 @@ public class GameManager : Photon.MonoBehaviour {
         int z = -80;
         int gnt_cnt = 0;
         // Union defaults; the Enemy branch below replaces each value.
-        int total_cnt = singe_union_cnt;
+        int total_cnt = single_union_cnt;
         int max_cnt = 5;
 
         GameObject robot_prefab = robot1_prefab;
@@ -659,7 +659,7 @@ public class GameManager : Photon.MonoBehaviour {
                 gnt_cnt++;
                 if (_side == CData.SIDE.Union)
                 {
-                    singe_union_cur_cnt = gnt_cnt;
+                    single_union_cur_cnt = gnt_cnt;
                 }
                 else
                 {
