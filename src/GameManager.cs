@@ -173,7 +173,7 @@ public class GameManager : Photon.MonoBehaviour {
         particleUIRoom_tr = GameObject.Find("UI Root/Particle_Panel").GetComponent<Transform>();
 
 
-        userCamera = GameObject.Find("Camera").GetComponent<Camera>().GetComponent<UserCamera>();
+        userCamera = GameObject.Find("Camera").GetComponent<UserCamera>();
 
 
         // gameType is read here, before Start, so it must be set in the scene, not by code after
@@ -610,7 +610,6 @@ public class GameManager : Photon.MonoBehaviour {
     IEnumerator generateCPU(CData.SIDE _side)
     {
 
-        string tag_name = _side.ToString();
 
         int x = -20;
         int z = -80;
@@ -648,7 +647,7 @@ public class GameManager : Photon.MonoBehaviour {
             {
 
 
-                GameObject tmp_gm = Instantiate(robot_prefab, new Vector3((float)x, 0, (float)z), qt) as GameObject;
+                GameObject tmp_gm = Instantiate(robot_prefab, new Vector3(x, 0, z), qt) as GameObject;
                 RobotController tmp_rc = tmp_gm.GetComponent<RobotController>();
 
                 tmp_rc.RCInit(CData.ROBOT_OWNER.SingleCPU, _side);
@@ -831,8 +830,7 @@ public class GameManager : Photon.MonoBehaviour {
         else
         {
             // health_f is a 0..1 fraction; e.g. 0.5 gives a colour halfway between red and green.
-            Color tmp_col = Color.Lerp(Color.red, Color.green, health_f);
-            tmp_sprite.color = tmp_col;
+            tmp_sprite.color = Color.Lerp(Color.red, Color.green, health_f);
         }
     }
 

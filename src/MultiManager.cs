@@ -11,7 +11,7 @@ public class MultiManager : Photon.PunBehaviour {
 		
 		status_Panel = GameObject.Find("UI Root/Status_Panel").GetComponent<UIPanel>();
 		status_lbl = GameObject.Find("UI Root/Status_Panel/Status/Label").GetComponent<UILabel>();
-		backBtn_gm = GameObject.Find("UI Root/Status_Panel/Back_btn").gameObject;
+		backBtn_gm = GameObject.Find("UI Root/Status_Panel/Back_btn");
 
 		status_Panel.alpha = 1;
 		status_lbl.text = "CONNECTING...";

@@ -259,8 +259,7 @@ public class RobotWeapon : MonoBehaviour {
 		}
 		while(curCoolTime <= coolTimeSec){
 			curCoolTime += 0.1f;
-			float amount = curCoolTime/coolTimeSec;
-			tmp_sprite.fillAmount = amount;
+			tmp_sprite.fillAmount = curCoolTime/coolTimeSec;
 			yield return new WaitForSeconds(0.1f);
 		}
 		fireMissileMakeReady();

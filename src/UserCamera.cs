@@ -14,7 +14,6 @@ public class UserCamera : MonoBehaviour {
 
 	void LateUpdate(){
 		if(user_tr){
-			float camdist = 1.6f + Input.GetAxis("Vertical");
 			// The camera eases toward a point 12.2 units behind and 4.2 above the target, then
 			// looks 3 units above it.
 			Vector3 targetPos = user_tr.position - user_tr.forward.normalized*12.2f + user_tr.up*4.2f;
