@@ -48,7 +48,7 @@ public class IntroManager : MonoBehaviour {
 			// Reparenting keeps the world scale, so the local scale is reset to 1 afterwards to
 			// keep rows from shrinking or growing under the grid.
 			clone.transform.parent = gridCont;
-			clone.transform.localScale = new Vector3(1, 1, 1);
+			clone.transform.localScale = Vector3.one;
 		}
 
 		// The grid only lays out children it already has, so this has to run after every row is

@@ -8,7 +8,7 @@ public class SingleGameResultPanel : MonoBehaviour {
 
     /// <summary>
     /// Shows the single-player result; a win on the furthest opened stage unlocks the next one, up
-    /// to stage index 10.
+    /// to Expert.
     /// </summary>
     public void init(bool isComplete)
     {
@@ -22,7 +22,7 @@ public class SingleGameResultPanel : MonoBehaviour {
         // Relies on SingleStages casting to consecutive integers in stage order.
         int curStage_int = (int)CData.curStage;
         int openedStage_int = (int)CData.openedStage;
-        int max_stage = 10;
+        int max_stage = (int)CData.SingleStages.Expert;
 
         if (isComplete)
         {
