@@ -319,7 +319,7 @@ public static class CData
         "Zhen",
     };
 
-    #region ssttaaggee
+    #region stage
     /// <summary>
     /// Stored as its int position, so inserting or reordering members changes which stage saved
     /// progress points to.
