@@ -610,7 +610,6 @@ public class GameManager : Photon.MonoBehaviour {
     IEnumerator generateCPU(CData.SIDE _side)
     {
 
-
         int x = -20;
         int z = -80;
         int gnt_cnt = 0;
